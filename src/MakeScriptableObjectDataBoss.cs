@@ -1,0 +1,13 @@
+using GameDataEditor;
+using UnityEngine;
+using UnityEngine.Networking;
+using System.Xml.Serialization;
+using UnityEngine.UI;
+using BestHTTP;
+
+/// <summary>
+/// An empty component with no members.
+/// </summary>
+public class MakeScriptableObjectDataBoss : MonoBehaviour
+{
+}

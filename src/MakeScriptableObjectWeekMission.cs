@@ -1,0 +1,11 @@
+using BestHTTP;
+using GameDataEditor;
+using System.Xml.Serialization;
+using UnityEngine;
+
+/// <summary>
+/// An empty component with no members.
+/// </summary>
+public class MakeScriptableObjectWeekMission : MonoBehaviour
+{
+}
