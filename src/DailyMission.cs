@@ -17,7 +17,7 @@ public class MissionConvertlanguage
 public class DataMission
 {
     public Day day;
-    public List<MissionConvertlanguage> mission;
+    public List<ContentWeekMission> mission;
 }
 
 

@@ -1,4 +1,3 @@
-using BzKovSoft.ObjectSlicer.Samples.Polygon;
 using ObjectPool;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameDataEditor;
 using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;

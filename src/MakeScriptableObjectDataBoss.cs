@@ -1,9 +1,7 @@
-using GameDataEditor;
 using UnityEngine;
 using UnityEngine.Networking;
 using System.Xml.Serialization;
 using UnityEngine.UI;
-using BestHTTP;
 
 /// <summary>
 /// An empty component with no members.

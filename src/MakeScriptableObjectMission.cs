@@ -1,5 +1,3 @@
-using BestHTTP;
-using GameDataEditor;
 using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.Networking;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security.Cryptography;
-using BestHTTP;
 using Newtonsoft.Json.Linq;
 using Casual;
 namespace Casual

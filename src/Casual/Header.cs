@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Security.Cryptography;
 using System.Linq;
-using BestHTTP;
-using BestHTTP.Forms;
 using Newtonsoft.Json.Linq;
 using System.Text;
 namespace Casual

@@ -9,6 +9,10 @@ using Newtonsoft.Json;
 
 namespace Casual
 {
+    /// <summary>
+    /// Loads wheel prizes, chest milestones and fragment goods, then refreshes the proxy and the
+    /// view.
+    /// </summary>
     public class InfoCommand : SimpleCommand
     {
         bool isFrist;
@@ -29,7 +33,7 @@ namespace Casual
             param.Add("userId", LoginDataManager.GetInstance().getUserId());
 
             // Failures here are only logged, with no retry, unlike the sign-in requests.
-            Request.GetObj().send("psactivity/v1/leisure/turntable/info", "GET", param, 60, (UWebResponse<string> response) =>
+            Request.GetObj().send(TurntableURL.Info, "GET", param, 60, (UWebResponse<string> response) =>
             {
                 if (response.isError)
                 {
@@ -51,20 +55,70 @@ namespace Casual
                 }
                 JObject jbdata = (JObject)jb["data"];
                 Debug.Log("==========>接收到:psactivity/v1/leisure/turntable/info");
-                JsonConvert.SerializeObject(jbdata);
                 Debug.Log(jbdata);
-                proxy = (TurntableDataProxy)Facade.RetrieveProxy("TurntableDataProxy");
-                // The data object is re-serialised to a string for the proxy; the SerializeObject
-                // call on the line above has its result discarded.
-                proxy.SetInfo(JsonConvert.SerializeObject(jbdata));
-                proxy.SetFrist(isFrist);
-                SendNotification("MSG_REFRESH_INFO", proxy.GetInfo());
+                HandelData(jbdata);
             });
         }
 
         void HandelData(JObject obj)
         {
+            proxy = (TurntableDataProxy)Facade.RetrieveProxy("TurntableDataProxy");
+            // Clears the pending reward when the panel opens; later refreshes, sent right after a
+            // spin or claim, keep it for the reward popup that reads it.
+            if (isFrist) proxy.CleanRewar();
 
+            InfoDataModel infoData = new InfoDataModel();
+            infoData.activityTime = (string)obj["activityTime"];
+            JObject tempTurntable = (JObject) obj["turntable"];
+            JObject tempExtra = (JObject) obj["extra"];
+            JArray tempGoods = (JArray) obj["goods"];
+            Turntable turntable = new Turntable();
+            // Each field cast assumes the key exists; a missing "turntable", "extra" or "goods"
+            // throws.
+            JArray tempTable = (JArray) tempTurntable["table"];
+            List<TableItem> tableItemList = new List<TableItem>();
+            foreach (JToken item in tempTable) {
+                TableItem tableItem = new TableItem();
+                tableItem.title = (string)item["title"];
+                tableItem.icon = (string)item["icon"];
+                tableItemList.Add(tableItem);
+            }
+            turntable.table = tableItemList;
+            // freeChance and adChance drive the spin checks in RotateCommand through the proxy.
+            turntable.freeChance = (int)tempTurntable["freeChance"];
+            turntable.adChance = (int)tempTurntable["adChance"];
+            Extra extra = new Extra();
+            // progress counts spins toward the chests; the view maps it to the bar as progress /
+            // 10.
+            extra.progress = (int)tempExtra["progress"];
+            JArray tempRewards = (JArray) tempExtra["rewards"];
+            List<RewardsItem> rewardsItemList = new List<RewardsItem>();
+            foreach (JToken item in tempRewards) {
+                RewardsItem rewardsItem = new RewardsItem();
+                rewardsItem.require = (int)item["require"];
+                // status: 0 locked, 1 openable, 2 or 3 already claimed, going by how
+                // OpenBoxCommand and the view treat it.
+                rewardsItem.status = (int)item["status"];
+                rewardsItemList.Add(rewardsItem);
+            }
+            extra.rewards = rewardsItemList;
+            List<GoodsItem> goodsItemList = new List<GoodsItem>();
+            foreach (JToken item in tempGoods) {
+                GoodsItem goodsItem = new GoodsItem();
+                goodsItem.title = (string)item["title"];
+                goodsItem.icon = (string)item["icon"];
+                goodsItem.progress = (int)item["progress"];
+                goodsItem.total = (int)item["total"];
+                goodsItemList.Add(goodsItem);
+            }
+            infoData.turntable = turntable;
+            infoData.extra = extra;
+            infoData.goods = goodsItemList;
+            // The proxy is filled before the view refreshes, since the mediator reads the counts
+            // and the first-time flag from it.
+            proxy.SetInfo(infoData);
+            proxy.SetFrist(isFrist);
+            SendNotification("MSG_REFRESH_INFO", proxy.GetInfo());
         }
     }
 }

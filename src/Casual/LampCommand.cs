@@ -10,8 +10,9 @@ using Newtonsoft.Json;
 namespace Casual
 {
     /// <summary>
-    /// Fills the winner announcement: "INIT" fetches the list, and "UPDATE6" shows the next entry,
-    /// or fetches again once the list is used up.
+    /// Fills the winner announcement: "INIT" fetches the list and shows the first lamp of the info
+    /// reply at once, and "UPDATE6" shows the next entry, or fetches again once the list is used
+    /// up.
     /// </summary>
     public class LampCommand : SimpleCommand
     {
@@ -20,13 +21,21 @@ namespace Casual
         {
 
             proxy = (TurntableDataProxy)Facade.RetrieveProxy("TurntableDataProxy");
+            // On INIT the body is null, so this branch comes before the body is read.
             if (notification.Type == "INIT")
             {
                 DoSendLamp();
+                SendDialog();
             }
             else if (notification.Type == "UPDATE6")
             {
                 DoUpdate6();
+            }
+            // Any other sender must pass a body whose text is "true"; a null body would throw
+            // here.
+            else if (notification.Body.ToString() == "true")
+            {
+                SendDialog();
             }
         }
 
@@ -90,6 +99,44 @@ namespace Casual
             proxy = (TurntableDataProxy)Facade.RetrieveProxy("TurntableDataProxy");
             proxy.SetLamp(list);
 
+        }
+
+        /// <summary>
+        /// Fetches broadcast lamp messages from the info reply and shows the first one.
+        /// </summary>
+        private void SendDialog() {
+            Dictionary<string, string> pData = new Dictionary<string, string>();
+            pData.Add("appId", NativeDataManager.GetInstance().getAppid());
+            pData.Add("userId", LoginDataManager.GetInstance().getUserId());
+            // Uses the same info endpoint as InfoCommand and reads only its "lamps" array.
+            Request.GetObj().send(TurntableURL.Info, "GET", pData, 60, (UWebResponse<string> response) => {
+                if (response.isError == true) {
+                    Debug.LogFormat("{0} request error({1}): {2}", response.RequestURL, response.ResponseCode, response.ErrorMsg);
+                    return;
+                }
+                if (response.ResponseCode != 200) {
+                    Debug.LogFormat("{0} request error({1}): {2}", response.RequestURL, response.ResponseCode, response.ErrorMsg);
+                    return;
+                }
+                JObject dataJson = JObject.Parse(response.GetResponseData());
+                // The server reports failure in errCode even with HTTP 200; anything but "0" shows
+                // errDesc.
+                if ((string)dataJson["errCode"] != "0") {
+                    CasualOpenPop.OpenToast((string)dataJson["errDesc"]);
+                    return;
+                }
+                JObject bodyDataJson = (JObject)dataJson["data"];
+                HandelDialog(bodyDataJson);
+            });
+        }
+        private void HandelDialog(JObject obj) {
+            JArray temps = (JArray) obj["lamps"];
+            List<string> list = new List<string>();
+            foreach (JToken item in temps) {
+                list.Add(item.ToObject<string>());
+            }
+            // Only the first lamp is broadcast; an empty "lamps" array throws here.
+            SendNotification("MSG_REFRESH_RADIO", list[0], null);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Casual
 
         public void OnClickCloseView()
         {
-            UnityEngine.Object.Destroy((UnityEngine.Object)View);
+            UnityEngine.Object.Destroy(View.gameObject);
             Facade.RemoveMediator(NAME);
         }
 

@@ -100,6 +100,15 @@ namespace Casual
         }
 
         /// <summary>
+        /// 设置界面详情数据（已解析的模型）
+        /// </summary>
+        public void SetInfo (InfoDataModel info)
+        {
+            infoData = info;
+            SendNotification("MSG_REFRESH_TURNTABLE", infoData);
+        }
+
+        /// <summary>
         /// 获取详情数据
         /// </summary>
         public InfoDataModel GetInfo ()

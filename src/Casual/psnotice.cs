@@ -1,5 +1,4 @@
 using UnityEngine;
-using BestHTTP;
 using Newtonsoft.Json.Linq;
 namespace Casual
 {

@@ -1,0 +1,6 @@
+public enum StateStickMan
+{
+    Idle,
+    Shooting,
+    Die
+}
