@@ -25,11 +25,6 @@ public class SoundAndAudioManager : MonoBehaviour
         audioOther = GetComponent<AudioSource>();
     }
 
-    private void Start()
-    {
-        SetSound(audioOther);
-    }
-
     /// <summary>
     /// Mutes the source while the sound setting is off.
     /// </summary>

@@ -9,6 +9,8 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using Example;
+using static Example.LoadingScene;
 using Object = UnityEngine.Object;
 
 namespace Tests
@@ -58,8 +60,7 @@ namespace Tests
             Static(typeof(PopCount), "singleton", null);
             PsNoticeReminders.version = 0;
             LoginDone = 0;
-            Node(null, "CanvasCasual", typeof(CanvasScaler));
-            CommonPopups();
+            LoadingScene.Popups();
         }
 
         public static void Stop()
@@ -85,7 +86,7 @@ namespace Tests
         /// </summary>
         public static void Login()
         {
-            LoadingCanvas(Asset("psnotice"));
+            LoadingScene.Casual(Server.BaseUrl, Asset("psnotice"));
             CasualLogin.StartLogin(() => LoginDone++);
             Assert.True(EngineHost.RunUntil(() => LoginDone > 0));
         }
@@ -93,26 +94,6 @@ namespace Tests
         public static Player User()
         {
             return Server.Users.Values.Single();
-        }
-
-        /// <summary>
-        /// Canvas/CasualLoading with CasualLogin and its prefabs, as in the loading scene.
-        /// </summary>
-        public static CasualLogin LoadingCanvas(GameObject psnotice)
-        {
-            GameObject canvas = Asset("Canvas");
-            CasualLogin login = C<CasualLogin>(canvas, "CasualLoading");
-            login.nativeBridgeObj = Prefab("Casual/NativeBridge", With<NativeBridge>());
-            login.consoleObj = Prefab("Casual/Console", With<Console>());
-            GameObject request = Asset("Request");
-            Request r = request.AddComponent<Request>();
-            r.DEBUG_URL = r.RELEASE_URL = Server.BaseUrl;
-            login.httpRequest = Prefab("Casual/Request", request);
-            login.nativeDotObj = Prefab("Casual/NativeDot", With<NativeDot>());
-            login.activityEntryObj = Prefab("Casual/ActivityEntry", With<ActivityEntry>());
-            login.psnotice = psnotice;
-            canvas.SetActive(true);
-            return login;
         }
 
         /// <summary>
@@ -127,28 +108,6 @@ namespace Tests
             red.SetActive(false);
             Set(view, "redIcon", red);
             return view;
-        }
-
-        static void CommonPopups()
-        {
-            GameObject toast = Asset("CommonToast");
-            toast.AddComponent<Animator>();
-            toast.AddComponent<CommonToast>().content = C<Text>(toast, "Text");
-            Prefab("CommonPop/CommonToast", toast);
-
-            GameObject notice = Asset("CommonNotice");
-            CommonNotice n = notice.AddComponent<CommonNotice>();
-            n.content = C<Text>(notice, "Text");
-            C<Button>(notice, "ButtonOk").onClick.AddListener(n.OnButtonPressed);
-            n.closeButton = Node(notice, "ButtonClose", typeof(Button));
-            n.closeButton.GetComponent<Button>().onClick.AddListener(n.OnCloseButtonPressed);
-            Prefab("CommonPop/CommonNotice", notice);
-
-            GameObject award = Asset("SuperAwardView");
-            SuperAwardView a = award.AddComponent<SuperAwardView>();
-            a.content = C<Text>(award, "Text");
-            C<Button>(award, "ButtonOk").onClick.AddListener(a.OnButtonPressed);
-            Prefab("CommonPop/SuperAwardView", award);
         }
 
         public static void SevenSignPrefabs()
@@ -264,54 +223,9 @@ namespace Tests
 
         // ---------- building blocks ----------
 
-        // The object at the slash path under root (made when missing), with the components given.
-        public static GameObject Node(GameObject root, string path, params Type[] components)
-        {
-            Transform t = root == null ? null : root.transform;
-            foreach (string part in path.Split('/'))
-            {
-                Transform child = t == null ? null : t.Find(part);
-                if (child == null)
-                {
-                    child = new GameObject(part).transform;
-                    if (t != null) child.SetParent(t, false);
-                }
-                t = child;
-            }
-            foreach (Type c in components) t.gameObject.AddComponent(c);
-            return t.gameObject;
-        }
-
-        public static T C<T>(GameObject root, string path) where T : Component
-        {
-            GameObject go = Node(root, path);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
-
         public static T Find<T>(Component root, string path) where T : Component
         {
             return root.transform.Find(path).GetComponent<T>();
-        }
-
-        // Inactive: its behaviours wake when it is activated or instantiated as a prefab.
-        public static GameObject Asset(string name)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            return go;
-        }
-
-        static GameObject With<T>() where T : Component
-        {
-            GameObject go = Asset(typeof(T).Name);
-            go.AddComponent<T>();
-            return go;
-        }
-
-        public static GameObject Prefab(string path, GameObject go)
-        {
-            EngineHost.RegisterPrefab(path, go);
-            return go;
         }
 
         public static void Click(Component root, string path)

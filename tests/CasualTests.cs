@@ -9,6 +9,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Tests.CasualHelpers;
+using Example;
+using static Example.LoadingScene;
 using Object = UnityEngine.Object;
 
 namespace Tests
@@ -28,7 +30,7 @@ namespace Tests
             Boot(false);
             bool level = false;
             EngineHost.RegisterScene("level", () => level = true);
-            LoadingScene();
+            Example.LoadingScene.Build(Server.BaseUrl);
 
             Assert.True(EngineHost.RunUntil(() => level, 15));
             int uid = User().UserId;
@@ -46,21 +48,11 @@ namespace Tests
             string token = LoginDataManager.GetInstance().accessToken;
             PlayerPrefs.SetInt("Level", 5);
             Restart();
-            LoadingScene();
+            Example.LoadingScene.Build(Server.BaseUrl);
             Assert.Equal(uid, LoginDataManager.GetInstance().userId);
             Assert.Equal(token, LoginDataManager.GetInstance().accessToken);
             EngineHost.Step();
             Assert.Equal(5, PlayerPrefs.GetInt("Level"));
-        }
-
-        static void LoadingScene()
-        {
-            GameObject loading = Asset("LoadingManager");
-            loading.AddComponent<LoadingManager>().loadingImg = C<Image>(loading, "Bar");
-            GameObject notice = Asset("psnotice");
-            notice.AddComponent<psnotice>();
-            LoadingCanvas(notice);
-            loading.SetActive(true);
         }
 
         [Fact]
@@ -68,7 +60,7 @@ namespace Tests
         {
             Boot();
             Request.GetObj().RELEASE_URL = "http://127.0.0.1:9/";
-            LoadingCanvas(Asset("psnotice"));
+            LoadingScene.Casual(Server.BaseUrl, Asset("psnotice"));
             CasualLogin.StartLogin(() => LoginDone++);
 
             CommonNotice notice = null;
@@ -93,7 +85,7 @@ namespace Tests
             Boot();
             Login();
             string old = LoginDataManager.GetInstance().accessToken;
-            LoadingCanvas(Asset("psnotice")).transform.parent.name = "LaunchView";
+            LoadingScene.Casual(Server.BaseUrl, Asset("psnotice")).transform.parent.name = "LaunchView";
             Server.ExpireAllTokens();
             int from = Server.Requests.Count;
 

@@ -114,9 +114,9 @@ namespace UnityEngine
             }
             foreach (Transform child in m_Transform.ChildrenCopy()) child.gameObject.DestroyTree(false);
             if (detach && m_Transform.parent != null) m_Transform.parent.m_Children.Remove(m_Transform);
+            EngineHost.s_Objects.Remove(this);
             foreach (Component c in m_Components) c.m_Destroyed = true;
             m_Destroyed = true;
-            EngineHost.s_Objects.Remove(this);
         }
 
         // ---------- components ----------

@@ -260,6 +260,8 @@ namespace GameServerStandIn
                 {
                     case "uc/v2/login/guest": return GuestLogin(q);
                     case "uc/v1/token": return RefreshToken(q);
+                    // The switch list is the game's public config: it is asked for before login.
+                    case "hall/v1/config/get": return SwitchList();
                     case "psconfig/v1/lua/kv":
                         string val;
                         return Ok(Config.TryGetValue(q["key"] ?? "", out val) ? new JObject { ["key"] = q["key"], ["val"] = val } : null);
@@ -269,7 +271,6 @@ namespace GameServerStandIn
                 {
                     case "psaccount/v1/login":
                     case "pszbt/v1/login":
-                    case "hall/v1/config/get":
                     case "psactivity/v1/leisure/entrance":
                     case "psactivity/v1/leisure/sign/info":
                     case "psactivity/v1/leisure/sign/do":
@@ -289,7 +290,6 @@ namespace GameServerStandIn
                 {
                     case "psaccount/v1/login": return AccountLogin(p);
                     case "pszbt/v1/login": return GameLogin(p);
-                    case "hall/v1/config/get": return SwitchList();
                     case "psactivity/v1/leisure/entrance": return Entrance(p);
                     case "psactivity/v1/leisure/sign/info": return SignInfo(p);
                     case "psactivity/v1/leisure/sign/do": return SignDo(p, ToInt(q["index"]));
