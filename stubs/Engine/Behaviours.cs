@@ -20,26 +20,11 @@ namespace UnityEngine
             else base.SetName(value);
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -171,14 +156,6 @@ namespace UnityEngine
             EngineHost.s_Coroutines.Add(co);
             co.Advance();
             return co;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in m_Coroutines.ToArray())
-            {
-                if (co.m_Root == routine) co.Stop();
-            }
         }
 
         public void StopCoroutine(Coroutine routine)

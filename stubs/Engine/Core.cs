@@ -11,26 +11,20 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float step)
         {
             frameCount++;
-            unscaledDeltaTime = step;
-            unscaledTime += step;
-            deltaTime = step * timeScale;
-            smoothDeltaTime = deltaTime;
-            time += deltaTime;
+            deltaTime = step;
+            smoothDeltaTime = step;
+            time += step;
         }
 
         internal static void Reset()
         {
-            deltaTime = smoothDeltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
-            timeScale = 1f;
+            deltaTime = smoothDeltaTime = time = 0f;
             frameCount = 0;
         }
     }
@@ -48,11 +42,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write("", Str(message), LogType.Log); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write("Warning: ", Str(message), LogType.Warning); }
         public static void LogError(object message) { Write("Error: ", Str(message), LogType.Error); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write("Exception: ", exception.ToString(), LogType.Exception); }
 
@@ -67,17 +59,9 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        WindowsPlayer = 2,
         IPhonePlayer = 8,
         Android = 11,
         LinuxPlayer = 13
-    }
-
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
     }
 
     public static class Application
@@ -91,10 +75,6 @@ namespace UnityEngine
         public static string persistentDataPath { get { return EngineHost.s_PersistentPath; } }
         public static string temporaryCachePath { get { return EngineHost.s_CachePath; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static string version { get { return "1.0"; } }
-        public static string identifier { get { return "com.example.archery"; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; } = -1;
 
         public static void OpenURL(string url)
@@ -153,7 +133,7 @@ namespace UnityEngine
         static void Set(string key, string type, string value)
         {
             s_Values[key] = new Entry { Type = type, Value = value };
-            Save();
+            File.WriteAllText(s_File, JsonConvert.SerializeObject(s_Values));
         }
 
         static string Get(string key, string type)
@@ -162,56 +142,28 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "string", value); }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue)
+        // A key missing (or stored as another type) gives 0 and "".
+        public static int GetInt(string key)
         {
             string v = Get(key, "int");
-            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string v = Get(key, "float");
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
+            return v == null ? 0 : int.Parse(v, CultureInfo.InvariantCulture);
         }
 
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, "string") ?? defaultValue; }
-
-        public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            s_Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            s_Values.Clear();
-            Save();
-        }
-
-        public static void Save() { File.WriteAllText(s_File, JsonConvert.SerializeObject(s_Values)); }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+        internal static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 
     // Registered prefabs first; then blank sprites and textures, and ScriptableObjects read from
     // Resources/<path>.json next to the program (filled with JsonConvert.PopulateObject).
     public static class Resources
     {
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         public static Object Load(string path, Type systemTypeInstance)

@@ -46,7 +46,6 @@ namespace UnityEngine
         enum Wait { NextFrame, Seconds, EndOfFrame, Routine, Operation }
 
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
         internal bool m_Done;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         Wait m_Wait;
@@ -58,7 +57,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Root = routine;
             m_Stack.Push(routine);
         }
 

@@ -25,6 +25,8 @@
 //   AnimatorClipLength               seconds an Animator state takes to reach normalizedTime 1 (default 1).
 //   event Resetting, event Updating  raised by Reset, and in each frame after Update and coroutines.
 // Messages are called by reflection (private ones too); AddComponent on an active object runs Awake/OnEnable.
+// Debug lines are kept as written, warnings/errors/exceptions prefixed "Warning: ", "Error: ", "Exception: "
+// (an exception thrown by a message or coroutine is logged and the frame goes on, as in Unity).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
@@ -31,23 +30,10 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
 
         public void Invoke()
         {
             foreach (Delegate d in m_Listeners.ToArray()) ((UnityAction)d)();
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (Delegate d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0);
         }
     }
 }

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
-
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
@@ -47,7 +41,6 @@ namespace UnityEngine
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -125,13 +118,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
-                }
-            }
             if (typeof(Transform).IsAssignableFrom(componentType)) return m_Transform;
             Component c = AddComponentInternal(componentType);
             if (c is MonoBehaviour mb && !m_IsAsset && activeInHierarchy) mb.Wake();
@@ -158,40 +144,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            CollectInChildren(list, includeInactive);
-            return list.ToArray();
-        }
-
-        void CollectInChildren<T>(List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy) return;
-            list.AddRange(GetComponents<T>());
-            foreach (Transform child in m_Transform) child.gameObject.CollectInChildren(list, includeInactive);
-        }
-
         public T GetComponentInParent<T>()
         {
             for (Transform t = m_Transform; t != null; t = t.parent)
@@ -205,19 +157,16 @@ namespace UnityEngine
 
         // ---------- messages ----------
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (Component c in m_Components.ToArray())
             {
                 if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.CallMessage(methodName, value, true)) received = true;
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         // ---------- find ----------

@@ -12,9 +12,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -27,7 +25,6 @@ namespace UnityEngine
 
         public static int touchCount { get { return s_Touches.Length; } }
         public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-        public static Touch GetTouch(int index) { return s_Touches[index]; }
 
         public static Vector3 mousePosition { get { return s_MousePosition; } }
         public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
@@ -49,11 +46,11 @@ namespace UnityEngine
         }
     }
 
-    // An orthographic camera: screen pixels map linearly to world units, the screen centre at the
-    // camera's position and the screen height spanning 2 * orthographicSize.
+    // An orthographic camera of size 5: screen pixels map linearly to world units, the screen
+    // centre at the camera's position and the screen height spanning 10 units.
     public sealed class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 5f;
+        const float OrthographicSize = 5f;
 
         // The first enabled camera tagged "MainCamera" on an active object.
         public static Camera main
@@ -70,20 +67,13 @@ namespace UnityEngine
             }
         }
 
-        float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
+        float UnitsPerPixel { get { return 2f * OrthographicSize / Screen.height; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             Vector3 c = transform.position;
             return new Vector3(c.x + (position.x - Screen.width / 2f) * UnitsPerPixel,
                 c.y + (position.y - Screen.height / 2f) * UnitsPerPixel, c.z + position.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 c = transform.position;
-            return new Vector3((position.x - c.x) / UnitsPerPixel + Screen.width / 2f,
-                (position.y - c.y) / UnitsPerPixel + Screen.height / 2f, position.z - c.z);
         }
     }
 }

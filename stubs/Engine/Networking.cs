@@ -17,7 +17,7 @@ namespace UnityEngine.Networking
         public abstract bool TryFinish();
     }
 
-    public abstract class DownloadHandler : IDisposable
+    public abstract class DownloadHandler
     {
         byte[] m_Data = new byte[0];
 
@@ -25,20 +25,16 @@ namespace UnityEngine.Networking
         public string text { get { return Encoding.UTF8.GetString(m_Data); } }
 
         internal void SetData(byte[] data) { m_Data = data ?? new byte[0]; }
-
-        public void Dispose() { }
     }
 
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
     }
 
-    public abstract class UploadHandler : IDisposable
+    public abstract class UploadHandler
     {
-        public byte[] data { get; protected set; }
-        public string contentType { get; set; }
-
-        public void Dispose() { }
+        internal byte[] data;
+        internal string contentType;
     }
 
     public sealed class UploadHandlerRaw : UploadHandler
@@ -48,48 +44,40 @@ namespace UnityEngine.Networking
 
     public sealed class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest : IDisposable
     {
-        public enum Result
-        {
-            InProgress = 0,
-            Success = 1,
-            ConnectionError = 2,
-            ProtocolError = 3,
-            DataProcessingError = 4
-        }
-
         static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = Timeout.InfiniteTimeSpan };
 
         readonly List<KeyValuePair<string, string>> m_Headers = new List<KeyValuePair<string, string>>();
+        readonly string method;
         long m_Code;
         byte[] m_Body;
         string m_Error;
 
-        public UnityWebRequest() { }
-        public UnityWebRequest(string url) { this.url = url; }
-        public UnityWebRequest(string url, string method) : this(url) { this.method = method; }
+        public UnityWebRequest(string url, string method)
+        {
+            this.url = url;
+            this.method = method;
+        }
 
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
+        UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
         {
             this.downloadHandler = downloadHandler;
             this.uploadHandler = uploadHandler;
         }
 
-        public string url { get; set; }
-        public string method { get; set; } = "GET";
+        public string url { get; }
         public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public long responseCode { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get; private set; }
-        public Result result { get; private set; }
-        public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
+        internal bool isDone { get; private set; }
+
+        // No answer at all (cannot connect, timeout); an HTTP error status is not a network error.
+        public bool isNetworkError { get; private set; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null); }
 
@@ -103,7 +91,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             var web = new Operation { Request = this, AsyncOp = op };
             web.Task = Send();
             EngineHost.s_Web.Add(web);
@@ -149,7 +137,7 @@ namespace UnityEngine.Networking
         {
             responseCode = m_Code;
             error = m_Error;
-            result = m_Error == null ? Result.Success : m_Code >= 400 ? Result.ProtocolError : Result.ConnectionError;
+            isNetworkError = m_Error != null && m_Code == 0;
             if (downloadHandler != null) downloadHandler.SetData(m_Body);
             isDone = true;
         }
@@ -177,23 +165,14 @@ namespace UnityEngine
 {
     using UnityEngine.Networking;
 
+    // No field is ever added by the callers: the form posts an empty body.
     public class WWWForm
     {
-        readonly StringBuilder m_Data = new StringBuilder();
-
-        public void AddField(string fieldName, string value)
-        {
-            if (m_Data.Length > 0) m_Data.Append('&');
-            m_Data.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
-        }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        public byte[] data { get { return Encoding.UTF8.GetBytes(m_Data.ToString()); } }
+        public byte[] data { get { return new byte[0]; } }
     }
 
     // A GET through UnityWebRequest; a coroutine yielding it waits until it is done.
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         readonly UnityWebRequest m_Request;
 
@@ -204,10 +183,7 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return !m_Request.isDone; } }
-        public bool isDone { get { return m_Request.isDone; } }
         public string error { get { return m_Request.error; } }
-        public string text { get { return m_Request.downloadHandler.text; } }
-        public byte[] bytes { get { return m_Request.downloadHandler.data; } }
 
         // Bytes that are not an image give Unity's 8x8 placeholder texture.
         public Texture2D texture
@@ -215,11 +191,9 @@ namespace UnityEngine
             get
             {
                 var tex = new Texture2D(8, 8);
-                tex.LoadImage(bytes);
+                tex.LoadImage(m_Request.downloadHandler.data);
                 return tex;
             }
         }
-
-        public void Dispose() { }
     }
 }

@@ -9,10 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int s_NextId;
-
         [NonSerialized] internal bool m_Destroyed;
-        [NonSerialized] int m_InstanceId = ++s_NextId;
         [NonSerialized] string m_Name = "";
 
         public string name
@@ -23,8 +20,6 @@ namespace UnityEngine
 
         internal virtual string GetName() { return m_Name; }
         internal virtual void SetName(string value) { m_Name = value; }
-
-        public int GetInstanceID() { return m_InstanceId; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 
@@ -52,25 +47,18 @@ namespace UnityEngine
 
         // ---------- Instantiate ----------
 
-        public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, false, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, false, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, false, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, false, position, rotation); }
+        public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, position, rotation); }
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        // A copy under a parent keeps the original's local position; a root copy takes its world one.
+        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
             {
                 Object plain = (Object)original.MemberwiseClone();
-                plain.m_InstanceId = ++s_NextId;
                 plain.name = original.name + "(Clone)";
                 return plain;
             }
@@ -88,18 +76,12 @@ namespace UnityEngine
             Transform t = copy.transform;
             if (position.HasValue)
             {
-                t.SetParent(parent, false);
                 t.position = position.Value;
                 t.rotation = rotation.Value;
             }
             else if (parent != null)
             {
                 t.SetParent(parent, false);
-                if (worldStays)
-                {
-                    t.position = source.transform.position;
-                    t.rotation = source.transform.rotation;
-                }
             }
             else
             {
@@ -123,7 +105,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, true);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.m_ActiveSelf = source.m_ActiveSelf;
             map[source] = copy;
             foreach (var c in source.m_Components)

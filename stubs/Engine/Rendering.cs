@@ -8,8 +8,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     public enum TextureWrapMode
@@ -142,29 +141,21 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
+            return new Sprite { texture = texture, rect = rect, name = texture.name };
         }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
     }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
 
     public sealed class MeshRenderer : Renderer
@@ -205,49 +196,37 @@ namespace UnityEngine
         }
 
         public float normalizedTime { get; }
-        public float length { get { return EngineHost.AnimatorClipLength; } }
 
         public bool IsName(string name) { return m_Name != null && (name == m_Name || name.EndsWith("." + m_Name)); }
     }
 
     // No controller: Play makes a state current and its normalizedTime grows by
-    // speed / EngineHost.AnimatorClipLength per second; parameters are only kept.
+    // 1 / EngineHost.AnimatorClipLength per second; bool parameters are only kept.
     public sealed class Animator : Behaviour
     {
         [NonSerialized] string m_State;
         [NonSerialized] float m_StartTime = Time.time;
-        [NonSerialized] readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+        [NonSerialized] readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 
-        public float speed { get; set; } = 1f;
-
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-
-        public void Play(string stateName, int layer, float normalizedTime)
+        public void Play(string stateName)
         {
             m_State = stateName;
-            Play(0, layer, normalizedTime);
+            Play(0, -1, 0f);
         }
 
         // A hash of 0 replays the current state.
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
-            m_StartTime = Time.time - normalizedTime * EngineHost.AnimatorClipLength / (speed == 0f ? 1f : speed);
+            m_StartTime = Time.time - normalizedTime * EngineHost.AnimatorClipLength;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_State, (Time.time - m_StartTime) * speed / EngineHost.AnimatorClipLength);
+            return new AnimatorStateInfo(m_State, (Time.time - m_StartTime) / EngineHost.AnimatorClipLength);
         }
 
-        public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-        public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out object v) && (bool)v; }
-        public void SetTrigger(string name) { m_Parameters[name] = true; }
-        public void ResetTrigger(string name) { m_Parameters.Remove(name); }
-        public void SetInteger(string name, int value) { m_Parameters[name] = value; }
-        public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
-        public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
+        public void SetBool(string name, bool value) { m_Bools[name] = value; }
+        public bool GetBool(string name) { return m_Bools.TryGetValue(name, out bool v) && v; }
     }
 
     public sealed class AudioClip : Object
@@ -256,27 +235,19 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool mute { get; set; }
-        public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play()
         {
             isPlaying = true;
-            Debug.Log("AudioSource " + name + ": Play " + (clip != null ? clip.name : ""));
+            Debug.Log("AudioSource " + name + ": Play");
         }
 
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
+        public void PlayOneShot(AudioClip clip)
         {
             Debug.Log("AudioSource " + name + ": PlayOneShot " + (clip != null ? clip.name : ""));
         }
-
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     public sealed class ParticleSystem : Component
@@ -288,8 +259,6 @@ namespace UnityEngine
             isPlaying = true;
             Debug.Log("ParticleSystem " + name + ": Play");
         }
-
-        public void Stop() { isPlaying = false; }
     }
 }
 
@@ -305,7 +274,5 @@ namespace UnityEngine.Video
             isPlaying = true;
             Debug.Log("VideoPlayer " + name + ": Play " + url);
         }
-
-        public void Stop() { isPlaying = false; }
     }
 }

@@ -1,20 +1,11 @@
 // The plain stand-in of the Unity engine (part 14: scenes, built by the host's registered builders).
-using System;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
-        static string s_Active = "";
         static string s_Pending;
         static AsyncOperation s_PendingOp;
-
-        public static Scene GetActiveScene() { return new Scene { name = s_Active }; }
 
         // The scene is switched at the end of the frame.
         public static void LoadScene(string sceneName)
@@ -58,7 +49,6 @@ namespace UnityEngine.SceneManagement
             {
                 if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroy) go.DestroyTree(true);
             }
-            s_Active = name;
             EngineHost.s_Scenes[name]();
             if (op != null)
             {
@@ -69,7 +59,6 @@ namespace UnityEngine.SceneManagement
 
         internal static void Reset()
         {
-            s_Active = "";
             s_Pending = null;
             s_PendingOp = null;
         }

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     // Positions are plain: world position = parent's world position + local position (no parent
     // rotation or scale applied); rotations compose.
     public class Transform : Component, IEnumerable
@@ -51,21 +45,8 @@ namespace UnityEngine
             set { m_LocalRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-        public void Rotate(Vector3 eulers) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers); }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
+        // Moves along the object's own axes, as Unity's default Space.Self.
+        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         // ---------- hierarchy ----------
 
@@ -75,7 +56,7 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
+        internal Transform root
         {
             get
             {
@@ -137,28 +118,6 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == parent) return true;
-            }
-            return false;
-        }
-
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null) return;
-            List<Transform> list = m_Parent.m_Children;
-            list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
         public IEnumerator GetEnumerator() { return ChildrenCopy().GetEnumerator(); }
 
         internal Transform[] ChildrenCopy() { return m_Children.ToArray(); }
@@ -167,9 +126,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         Vector2 m_SizeDelta = new Vector2(100f, 100f);
-        Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
-        Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
 
@@ -181,14 +137,6 @@ namespace UnityEngine
         }
 
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-
-        public Rect rect
-        {
-            get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); }
-        }
     }
 
     public class UnityException : Exception

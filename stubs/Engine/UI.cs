@@ -3,14 +3,6 @@ using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine
-{
-    public sealed class Canvas : Behaviour
-    {
-        public int sortingOrder { get; set; }
-    }
-}
-
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler
@@ -34,11 +26,8 @@ namespace UnityEngine.EventSystems
 
     public abstract class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake() { }
         protected virtual void OnEnable() { }
         protected virtual void Start() { }
-        protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
 
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
@@ -59,7 +48,6 @@ namespace UnityEngine.EventSystems
         protected override void OnEnable() { current = this; }
 
         public bool IsPointerOverGameObject() { return false; }
-        public bool IsPointerOverGameObject(int pointerId) { return false; }
     }
 
     public struct RaycastResult
@@ -67,12 +55,7 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject { get; set; }
     }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public enum InputButton
         {
@@ -81,7 +64,7 @@ namespace UnityEngine.EventSystems
             Middle = 2
         }
 
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
 
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
@@ -95,7 +78,6 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public RectTransform rectTransform { get { return (RectTransform)transform; } }
 
         public virtual void SetNativeSize() { }
     }
@@ -103,23 +85,13 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : Graphic
     {
-        public enum Type
-        {
-            Simple = 0,
-            Sliced = 1,
-            Tiled = 2,
-            Filled = 3
-        }
-
         float m_FillAmount = 1f;
 
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
 
         public float fillAmount
         {
@@ -129,7 +101,7 @@ namespace UnityEngine.UI
 
         public override void SetNativeSize()
         {
-            if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
+            if (sprite != null) ((RectTransform)transform).sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
         }
     }
 
@@ -157,12 +129,10 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content { get; set; }
     }
 
     public class CanvasScaler : UIBehaviour
     {
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-        public float matchWidthOrHeight { get; set; }
     }
 }
