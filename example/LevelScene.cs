@@ -89,6 +89,7 @@ namespace Example
                 u.infoObjBowStorePanel = Panel("InfoBow");
                 u.infoObjBowStorePanel.AddComponent<InfoCharStoreUI>();
                 u.goldBonusCompleteBlackList = new[] { 100, 200, 300 };
+                u.timeMode2Player = 60;
             });
             l.ui.animCompleteBlackList = l.ui.completeBlackListPanel.AddComponent<Animator>();
             l.ui.completeBlackListPanel.AddComponent<UIEffect>();
@@ -148,6 +149,7 @@ namespace Example
                 m.postionEnemys[i].transform.position = new Vector3(6 + i, 0, 0);
             }
             m.posPlayerLeft.position = new Vector3(-6, 0, 0);
+            m.posPlayerRight.position = new Vector3(6, 0, 0);
             m.defaultOutfitOfPlayers = Outfit("Default");
             m.outfitOfPlayers = new OutfitOfPlayer[18];
             for (int i = 0; i < 18; i++) m.outfitOfPlayers[i] = Outfit("Outfit" + (i + 1));
@@ -164,6 +166,8 @@ namespace Example
             s.stickManAnimation.animator = s.stickManAnimation.gameObject.AddComponent<Animator>();
             s.healthBarPrefab = Prefab("HealthBar", go => Child(go, "Fill").AddComponent<Image>());
             Fill(s);
+            // The worn outfit, which SetOutfit puts on.
+            s.helmet = null;
         }
 
         static OutfitOfPlayer Outfit(string name)

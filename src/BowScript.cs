@@ -93,9 +93,12 @@ public class BowScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The enemy turns its bow along the direction while the force builds.
+    /// </summary>
     public void EnemyContinueBowDraw(Vector3 direction, bool isEnemy, float force)
     {
-        Aim(Velocity(direction * force, isEnemy));
+        Aim(Velocity(direction, isEnemy));
     }
 
     /// <summary>
@@ -125,10 +128,10 @@ public class BowScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Shoots one, two or three arrows with the bow's damage: "together" ones at once, angleSpread
-    /// apart; "discrete" ones along the same path, timeDiscrete apart. A player's bow reloads by
-    /// itself after timeReload and counts the shot for the missions; an enemy's reloads through
-    /// its controller.
+    /// Shoots one, two or three arrows with the bow's damage, or an enemy's own damage: "together"
+    /// ones at once, angleSpread apart; "discrete" ones along the same path, timeDiscrete apart. A
+    /// player's bow reloads by itself after timeReload and counts the shot for the missions; an
+    /// enemy's reloads through its controller.
     /// </summary>
     public void FireArrow(Vector3 force, bool isEnemy)
     {
@@ -180,7 +183,8 @@ public class BowScript : MonoBehaviour
     void SpawnArrow(Vector2 velocity)
     {
         GameObject newArrow = Instantiate(arrow, BowShaft.transform.position, Quaternion.identity);
-        newArrow.GetComponent<ArrowScript>().OnFire(stickMan, damage, velocity);
+        EnemyController enemy = stickMan as EnemyController;
+        newArrow.GetComponent<ArrowScript>().OnFire(stickMan, enemy != null ? enemy.damage : damage, velocity);
     }
 
     IEnumerator Reload()

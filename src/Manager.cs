@@ -66,9 +66,16 @@ public class Manager : MonoBehaviour
         isRevive = false;
         isEndGame = false;
         autoExactly = 0;
+        // The last run's stick men go with their health bars. A dead one's bar is back in the pool
+        // already; one that has not started yet has none.
         for (int i = 0; i < characterTF.childCount; i++)
         {
-            Destroy(characterTF.GetChild(i).gameObject);
+            StickMan stickMan = characterTF.GetChild(i).GetComponent<StickMan>();
+            if (stickMan.healthBar != null && !stickMan.isDie)
+            {
+                stickMan.healthBar.transform.parent.gameObject.Recycle();
+            }
+            Destroy(stickMan.gameObject);
         }
         if (mode == Mode.Campaign)
         {

@@ -6,9 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level scene's panels: main panel and its buttons, the campaign HUD and end panels, the gold
-/// counter and gold effects, the bow and outfit stores with their unlocked lists, the
-/// complete-blacklist random gift and the daily panels it opens.
+/// The level scene's panels: main panel and its buttons, the campaign and two-player HUDs and end
+/// panels, the gold counter and gold effects, the bow and outfit stores with their unlocked lists,
+/// the complete-blacklist random gift and the daily panels it opens.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -50,7 +50,16 @@ public class UIManager : MonoBehaviour
     public Text scoreTxtEndLose, bestScoreTxtEndLose;
 
     [Header("Mode 2 Player")]
+    public GameObject mode2PlayerPanel;
     public Text scoreTxtPlayer1, scoreTxtPlayer2;
+    // Seconds a match lasts; timeTxtMode2Player counts them down.
+    public float timeMode2Player;
+    public Text timeTxtMode2Player;
+    float curTimeMode2Player;
+
+    [Header("End Mode 2 Player")]
+    public GameObject endMode2PlayerPanel;
+    public Text score1TxtEndMode2Player, score2TxtEndMode2Player, resultTxtEndMode2Player;
 
     [Header("BowStore Panel")]
     public UIBowStorePanel bowStorePanel;
@@ -123,6 +132,8 @@ public class UIManager : MonoBehaviour
     {
         GameController.instance.stateGame = StateGame.Home;
         modeCampainPanel.SetActive(false);
+        mode2PlayerPanel.SetActive(false);
+        endMode2PlayerPanel.SetActive(false);
         endWinGameModeCampainPanel.SetActive(false);
         endLoseGameModeCampainPanel.SetActive(false);
         DailyBonusManager.instance.dailyMissionPanel.SetActive(false);
@@ -143,6 +154,21 @@ public class UIManager : MonoBehaviour
         SetShieldTxtModeCampain();
         SetHealTxtModeCampain();
         SetProgressBarLevel(Manager.instance.expEnough);
+    }
+
+    /// <summary>
+    /// Swaps the main panel (or the end panel, for a replay) for the two-player HUD and starts a
+    /// match.
+    /// </summary>
+    public void PressedMode2PlayerBtnMainPanel()
+    {
+        mainPanel.SetActive(false);
+        endMode2PlayerPanel.SetActive(false);
+        mode2PlayerPanel.SetActive(true);
+        Manager.instance.OnStartGame(Mode.PvP);
+        SetScoreTxtPlayer(true);
+        SetScoreTxtPlayer(false);
+        curTimeMode2Player = timeMode2Player;
     }
 
     /// <summary>
@@ -210,6 +236,33 @@ public class UIManager : MonoBehaviour
     #endregion
 
     #region ModeCampain
+    /// <summary>
+    /// The HUD's shield and heal buttons use one item from the stock while player 1 is alive and
+    /// the run goes on.
+    /// </summary>
+    public void PressedShieldBtnModeCampain()
+    {
+        if (CanUseItem(GameController.instance.shield))
+        {
+            Manager.instance.player1.GetShieldItem(5, false);
+            DotManager.ClickGameShield();
+        }
+    }
+
+    public void PressedHealBtnModeCampain()
+    {
+        if (CanUseItem(GameController.instance.heal))
+        {
+            Manager.instance.player1.GetHealItem(false);
+            DotManager.ClickGameHeal();
+        }
+    }
+
+    bool CanUseItem(int stock)
+    {
+        return stock > 0 && Manager.instance.player1 != null && !Manager.instance.player1.isDie && GameController.instance.stateGame == StateGame.RunningGame;
+    }
+
     public void RunEffectScoreModeCampain(int score)
     {
         GameController.instance.score += score;
@@ -264,6 +317,35 @@ public class UIManager : MonoBehaviour
     public bool isInEndGameScene()
     {
         return endWinGameModeCampainPanel.activeSelf || endLoseGameModeCampainPanel.activeSelf;
+    }
+
+    /// <summary>
+    /// Counts a two-player match down; at 0 the match ends and its panel shows both scores and
+    /// the winner, or a draw.
+    /// </summary>
+    void Update()
+    {
+        GameController gc = GameController.instance;
+        if (gc.modePlay != Mode.PvP || gc.stateGame != StateGame.RunningGame)
+            return;
+        curTimeMode2Player -= Time.deltaTime;
+        timeTxtMode2Player.text = "" + Mathf.CeilToInt(Mathf.Max(curTimeMode2Player, 0));
+        if (curTimeMode2Player <= 0)
+        {
+            gc.stateGame = StateGame.EndGame;
+            score1TxtEndMode2Player.text = "" + gc.score1;
+            score2TxtEndMode2Player.text = "" + gc.score2;
+            LanguageManager lang = LanguageManager.instance;
+            if (gc.score1 == gc.score2)
+            {
+                resultTxtEndMode2Player.text = lang.draw;
+            }
+            else
+            {
+                resultTxtEndMode2Player.text = lang.player + " " + (gc.score1 > gc.score2 ? 1 : 2) + " " + lang.win;
+            }
+            endMode2PlayerPanel.SetActive(true);
+        }
     }
 
     public void SetScoreTxtPlayer(bool isPlayer1)

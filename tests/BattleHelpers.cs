@@ -206,7 +206,7 @@ namespace Tests
                     return slot;
                 }).ToArray();
             mgr.hpEnemy = 2;
-            mgr.damageEnemy = 1;
+            mgr.damageEnemy = 1.5f;
             mgr.timeShieldRevive = 2;
             mgr.bgTutorialItem = Child(canvas, "BgTutorialItem", false);
             mgr.tutorialItem = Child(canvas, "TutorialItem", false);

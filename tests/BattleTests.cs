@@ -111,6 +111,9 @@ namespace Tests
             // 1 s until its first arrow is ready, then level 1 waits 0.6 s before the roll.
             EngineHost.Run(1.5f);
             Assert.False(Shot(enemy));
+            // The bow turns to the aim step by step, before the force builds.
+            Assert.True(EngineHost.RunUntil(() => enemy.bow.BowShaft.transform.localEulerAngles.z > 0.5f, 2));
+            Assert.InRange(enemy.bow.BowShaft.transform.localEulerAngles.z, 0.5f, enemy.bow.angleAutoFire * Mathf.Rad2Deg - 0.5f);
             Assert.True(EngineHost.RunUntil(() => Shot(enemy), 2));
             Assert.Equal(2, Mgr.autoExactly);
             Assert.False(enemy.bow.arrowOnBow.activeSelf);
@@ -125,6 +128,22 @@ namespace Tests
             EngineHost.Run(1.05f);
             Assert.True(enemy.bow.arrowOnBow.activeSelf);
             Assert.Equal(StateStickMan.Idle, enemy.stickManAnimation.stateStickMan);
+        }
+
+        [Fact]
+        public void EnemyArcher_EnemyAndBossArrowsCarryTheirOwnDamage()
+        {
+            BuildLevel();
+            Gc.level = 3;
+            Ui.PressedModeCampainBtnMainPanel();
+            EngineHost.Step();
+            // damageEnemy 1.5 and 10 % more a level above 1; the boss twice that.
+            Hit(Enemies().Single(), Mgr.player1, "Torso");
+            Assert.Equal(0.2f, Mgr.player1.curHp, 3);
+            Mgr.SpawnStickManBoss(0, Vector2.zero, false);
+            BossController boss = Object.FindObjectOfType<BossController>();
+            boss.bow.FireArrow(Vector3.right, true);
+            Assert.Equal(3.6f, ArrowOf(boss).damage, 3);
         }
 
         [Fact]
@@ -241,6 +260,42 @@ namespace Tests
             Assert.Equal(2, PlayerPrefs.GetInt("Level"));
             Assert.Equal(1, PlayerPrefs.GetInt("CountPassLevel"));
             Assert.Equal(1, PlayerPrefs.GetInt("WinAbsoluteNTime"));
+        }
+
+        [Fact]
+        public void HudItems_ShieldAndHealTakeOneFromTheStock_NothingWithoutStockOrWhenDead()
+        {
+            PlayerController player = StartCampaign();
+            new GameObject("NativeBridge").AddComponent<NativeBridge>();
+            player.curHp = 1;
+            Ui.PressedShieldBtnModeCampain();
+            Ui.PressedHealBtnModeCampain();
+            Assert.True(player.isShield);
+            Assert.Equal(player.hp, player.curHp);
+            Assert.Equal("0", Ui.shieldTxtModeCampain.text);
+            Assert.Equal("0", Ui.healTxtModeCampain.text);
+            Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { "Shield", "Heal", "UseNShield", "UseNHeal" }.Select(key => PlayerPrefs.GetInt(key)));
+            Assert.Contains("modelEvent(MC, n1fpqj2mz5, k29dqtno4h)", NativeInteract.Calls);
+            Assert.Contains("modelEvent(MC, n1fpqj2mz5, 74jb90wn0a)", NativeInteract.Calls);
+
+            player.curHp = 1;
+            Ui.PressedShieldBtnModeCampain();
+            Ui.PressedHealBtnModeCampain();
+            Assert.Equal(1, player.curHp);
+            Assert.Equal(0, Gc.shield);
+            Gc.heal = 1;
+            player.isDie = true;
+            Ui.PressedHealBtnModeCampain();
+            Assert.Equal(1, Gc.heal);
+        }
+
+        [Fact]
+        public void PlayAgain_LeavesOneHealthBarAnArcher()
+        {
+            StartCampaign();
+            Ui.PressedModeCampainBtnMainPanel();
+            EngineHost.Step();
+            Assert.Equal(2, Object.FindObjectsOfType<UnityEngine.UI.Image>().Count(image => image.name == "Fill"));
         }
 
         [Fact]

@@ -105,6 +105,41 @@ namespace Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void TwoPlayersFromTheMainPanelPlayATimedMatchToItsEndPanelReplayAndHome()
+        {
+            LevelScene l = Home();
+            l.ui.timeMode2Player = 2;
+            l.ui.PressedMode2PlayerBtnMainPanel();
+            Assert.False(l.ui.mainPanel.activeSelf);
+            Assert.True(l.ui.mode2PlayerPanel.activeSelf);
+            Assert.Equal(Mode.PvP, l.gc.modePlay);
+            Assert.Equal("0", l.ui.scoreTxtPlayer2.text);
+            EngineHost.Step();
+            Assert.Equal("2", l.ui.timeTxtMode2Player.text);
+            ParticleSystem blood = new GameObject("Blood").AddComponent<ParticleSystem>();
+            l.manager.player2.GetHit(10, "Torso", blood, blood, 0);
+            Assert.Equal("1", l.ui.scoreTxtPlayer1.text);
+
+            EngineHost.Run(2);
+            Assert.Equal(StateGame.EndGame, l.gc.stateGame);
+            Assert.True(l.ui.endMode2PlayerPanel.activeSelf);
+            Assert.Equal("1", l.ui.score1TxtEndMode2Player.text);
+            Assert.Equal("0", l.ui.score2TxtEndMode2Player.text);
+            Assert.Equal("玩家 1 胜利", l.ui.resultTxtEndMode2Player.text);
+
+            // Replay: a new match, which ends in a draw.
+            l.ui.PressedMode2PlayerBtnMainPanel();
+            Assert.False(l.ui.endMode2PlayerPanel.activeSelf);
+            Assert.Equal("0", l.ui.scoreTxtPlayer1.text);
+            EngineHost.Run(2.1f);
+            Assert.Equal("平局", l.ui.resultTxtEndMode2Player.text);
+            l.ui.OnHome();
+            Assert.False(l.ui.mode2PlayerPanel.activeSelf || l.ui.endMode2PlayerPanel.activeSelf);
+            Assert.True(l.ui.mainPanel.activeSelf);
+            NoExceptions();
+        }
+
         // ---------- 2 daily bonus ----------
 
         [Fact]
