@@ -56,6 +56,22 @@ namespace Tests
         }
 
         [Fact]
+        public void EntryButtonsShowTheirRedDotsWhenTheSwitchListAnswersBeforeLogin()
+        {
+            Boot(false);
+            ActSignBtn sign = null;
+            ActTurnBtn turn = null;
+            EngineHost.RegisterScene("level", () => { sign = EntryBtn<ActSignBtn>(); turn = EntryBtn<ActTurnBtn>(); });
+            Server.FailNext("uc/v2/login/guest", 500);
+            Example.LoadingScene.Build(Server.BaseUrl);
+
+            CommonNotice notice = null;
+            Assert.True(EngineHost.RunUntil(() => (notice = Object.FindObjectOfType<CommonNotice>()) != null && EngineHost.Log.Any(l => l.StartsWith("ReqActivityRed:"))));
+            Click(notice, "ButtonOk");
+            Assert.True(EngineHost.RunUntil(() => sign && sign.transform.Find("RedIcon").gameObject.activeSelf && turn.transform.Find("RedIcon").gameObject.activeSelf));
+        }
+
+        [Fact]
         public void LoginNoticeRetriesAfterNoAnswerAndAfterAnErrorCode()
         {
             Boot();

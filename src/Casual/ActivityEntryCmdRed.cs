@@ -22,7 +22,7 @@ namespace Casual
             // 参数
             var paramap = new Dictionary<string, string>();
             paramap.Add("appId", NativeDataManager.GetInstance().getAppid());
-            // Needs a logged-in user id, so this runs after login data is filled.
+            // Needs a logged-in user id; CasualLogin.LoginSucc asks again once login data is filled.
             paramap.Add("userId", LoginDataManager.GetInstance().getUserId());
 
             //发送请求 

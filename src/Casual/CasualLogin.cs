@@ -66,6 +66,7 @@ namespace Casual
             LoginSuccNativeDot();
             loginSuccCallBack();
             psnotice.SetActive(true);
+            AppFacade.Instance.SendNotification(EventsEnum.REQ_ACTIVITYENTRYRED_CMD);
         }
 
         /// <summary>
