@@ -36,6 +36,7 @@ namespace Example
             GameObject cam = new GameObject("Main Camera");
             cam.tag = "MainCamera";
             cam.AddComponent<Camera>();
+            LoadingScene.CasualCanvas();
 
             GameObject[] bows = new GameObject[35];
             for (int i = 0; i < bows.Length; i++)

@@ -49,7 +49,7 @@ namespace Example
         /// </summary>
         public static void Popups()
         {
-            Node(null, "CanvasCasual", typeof(CanvasScaler));
+            CasualCanvas();
 
             GameObject toast = Asset("CommonToast");
             toast.AddComponent<Animator>();
@@ -69,6 +69,12 @@ namespace Example
             a.content = C<Text>(award, "Text");
             C<Button>(award, "ButtonOk").onClick.AddListener(a.OnButtonPressed);
             Prefab("CommonPop/SuperAwardView", award);
+        }
+
+        // CanvasCasual, where CasualOpenPop puts its popups and ScaleSuit reads the reference size.
+        public static GameObject CasualCanvas()
+        {
+            return Node(null, "CanvasCasual", typeof(CanvasScaler));
         }
 
         // The object at the slash path under root (made when missing), with the components given.

@@ -333,6 +333,7 @@ namespace Tests
             l.setting.OnBtnClickCopyId();
             Assert.Equal(l.setting.txtGameId.text, NativeInteract.CopiedText);
             Assert.Equal("复制成功", Object.FindObjectOfType<CommonToast>().content.text);
+            Assert.Equal("CanvasCasual", Object.FindObjectOfType<CommonToast>().transform.parent?.name);
             NoExceptions();
         }
 
