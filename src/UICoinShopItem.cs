@@ -38,7 +38,7 @@ public class UICoinShopItem : MonoBehaviour
 		}
 		DoDot();
 
-		int useAdNumberStored = PlayerPrefs.GetInt ("CoinShop_Use_Number_" + count);
+		int useAdNumberStored = PlayerPrefs.GetString ("CoinShop_Use_Number_Date_" + count) == System.DateTime.Now.ToShortDateString () ? PlayerPrefs.GetInt ("CoinShop_Use_Number_" + count) : 0;
 		++useAdNumberStored;
 
 		PlayerPrefs.SetInt ("CoinShop_Use_Number_" + count, useAdNumberStored);

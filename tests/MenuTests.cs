@@ -562,6 +562,8 @@ namespace Tests
 
             PlayerPrefs.SetString("CoinShop_Use_Number_Date_75", DateTime.Now.AddDays(-1).ToShortDateString());
             Assert.Equal(2, shop.RemainUseNumber());
+            shop.OnPressWatchAd();
+            Assert.Equal("今日剩余次数: 1", left.text);
             shop.maxNum = -1;
             Assert.Equal(1, shop.RemainUseNumber());
             NoExceptions();
