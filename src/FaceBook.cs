@@ -54,5 +54,6 @@ public class FaceBook : MonoBehaviour
         new NativeShare().AddFile(filePath)
             .SetSubject(RatingURLAndroid).SetText("Game_Name_Here")
             .Share();
+        PlayerPrefs.SetInt("ShareGameNTime", PlayerPrefs.GetInt("ShareGameNTime") + 1);
     }
 }

@@ -292,6 +292,37 @@ namespace Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void ShareCountsForDayTwosShareMission()
+        {
+            LevelScene l = Home();
+            PlayerPrefs.SetString("LastOpenDayMission", Yesterday());
+            l.daily.UpdateDateDataDailyMission();
+            new GameObject("FaceBook").AddComponent<FaceBook>().ShareGame();
+            EngineHost.Step();
+            l.daily.PressedBtnMissionMainPanel();
+            Assert.Equal("分享游戏<color=green>(1/1)</color>", l.daily.contentMission[3].text);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void RewardedVideoCountsOnceForTheWeeklyVideoMission()
+        {
+            LevelScene l = Home(() =>
+            {
+                CasualHelpers.Native("project", "other");
+                PlayerPrefs.SetInt("IsFirstMission", 1);
+                PlayerPrefs.SetInt("DayMission", 7);
+                PlayerPrefs.SetString("LastOpenDayMission", Yesterday());
+            });
+            // The stand-in answers the ad with its reward, then its close.
+            new GameObject("Video").AddComponent<AdVideoButton>().Press();
+            EngineHost.Run(0.5f);
+            l.daily.PressedBtnMissionMainPanel();
+            Assert.Matches(@"^观看\d次视频<color=\w+>\(1/", l.daily.contentMission[2].text);
+            NoExceptions();
+        }
+
         // ---------- 4 settings ----------
 
         [Fact]

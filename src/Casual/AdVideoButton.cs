@@ -179,6 +179,7 @@ namespace Casual
                 else if ((string)jo["data"] == "getReward")
                 {
                     onAdReward.Invoke();
+                    PlayerPrefs.SetInt("WatchAds", PlayerPrefs.GetInt("WatchAds") + 1);
 
                     // Only the "mrBow" project reports views. PosId is overwritten with "214"
                     // first, so any value set from outside is replaced.
