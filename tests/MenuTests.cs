@@ -328,7 +328,13 @@ namespace Tests
         [Fact]
         public void SettingsToggleSoundAndMusicShowIdsAndCopyTheId()
         {
-            LevelScene l = Home(() => NativeInteract.ParamsJson = NativeInteract.ParamsJson.Replace("\"isDebug\":\"0\"", "\"isDebug\":\"1\""));
+            // Logged in on the server stand-in before the level opens, as the loading scene does.
+            LevelScene l = Home(() =>
+            {
+                NativeInteract.ParamsJson = NativeInteract.ParamsJson.Replace("\"isDebug\":\"0\"", "\"isDebug\":\"1\"");
+                CasualHelpers.Server = GameServerStandIn.GameServer.Start();
+                CasualHelpers.Login();
+            });
             GameObject toast = Prefab("Toast", go =>
             {
                 go.AddComponent<Animator>();
@@ -337,7 +343,7 @@ namespace Tests
             EngineHost.RegisterPrefab("CommonPop/CommonToast", toast);
             l.setting.gameObject.SetActive(true);
             EngineHost.Step();
-            Assert.Equal(LoginDataManager.GetInstance().getUserId(), l.setting.txtGameId.text);
+            Assert.Equal(CasualHelpers.User().UserId.ToString(), l.setting.txtGameId.text);
             Assert.Equal("版本号：1.0.0", l.setting.txtVersion.text);
             Assert.True(l.setting.objDebug.activeSelf);
             Assert.True(l.setting.soundSettingPanel[0].activeSelf);
@@ -366,6 +372,7 @@ namespace Tests
             Assert.Equal("复制成功", Object.FindObjectOfType<CommonToast>().content.text);
             Assert.Equal("CanvasCasual", Object.FindObjectOfType<CommonToast>().transform.parent?.name);
             NoExceptions();
+            CasualHelpers.Stop();
         }
 
         [Fact]
