@@ -87,8 +87,9 @@ namespace Tests
         public static void Login()
         {
             LoadingScene.Casual(Server.BaseUrl, Asset("psnotice"));
+            int done = LoginDone;
             CasualLogin.StartLogin(() => LoginDone++);
-            Assert.True(EngineHost.RunUntil(() => LoginDone > 0));
+            Assert.True(EngineHost.RunUntil(() => LoginDone > done));
         }
 
         public static Player User()
