@@ -361,13 +361,13 @@ public class PlayerController : StickMan
 			int fire = 1;
 			if (transform.position.x < 0 && GameController.instance.control == 0 || transform.position.x > 0 && GameController.instance.control == 1)
 			{
-				GameController.instance.score1 += fire;
-				UIManager.instance.SetScoreTxtPlayer(true);
+				GameController.instance.score2 += fire;
+				UIManager.instance.SetScoreTxtPlayer(false);
 			}
 			else if (transform.position.x < 0 && GameController.instance.control == 1 || transform.position.x > 0 && GameController.instance.control == 0)
 			{
-				GameController.instance.score2 += fire;
-				UIManager.instance.SetScoreTxtPlayer(false);
+				GameController.instance.score1 += fire;
+				UIManager.instance.SetScoreTxtPlayer(true);
 			}
 			StartCoroutine(DestroyGameObject());
 		}

@@ -382,7 +382,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TwoPlayers_BombBlockedByShield_BombDeathScoresOneForTheDeadArchersSide()
+        public void TwoPlayers_BombBlockedByShield_PlayerOnesBombKillScoresOneForPlayerOne()
         {
             BuildLevel();
             Mgr.OnStartGame(Mode.PvP);
@@ -403,8 +403,8 @@ namespace Tests
                 EngineHost.Run(1.1f);
             }
             Assert.Equal(2, p1.curHp);
-            Assert.Equal(0, Gc.score1);
-            Assert.Equal(1, Gc.score2);
+            Assert.Equal(1, Gc.score1);
+            Assert.Equal(0, Gc.score2);
         }
 
         [Fact]
