@@ -357,7 +357,7 @@ public class PlayerController : StickMan
 			}
 			healthBar.transform.parent.gameObject.Recycle();
 			ReleaseOutfit();
-			// A bomb death always scores 1, whatever the mode. At x == 0 no score is given.
+			// A bomb death always scores 1 for the other side, whatever the mode. At x == 0 no score is given.
 			int fire = 1;
 			if (transform.position.x < 0 && GameController.instance.control == 0 || transform.position.x > 0 && GameController.instance.control == 1)
 			{
