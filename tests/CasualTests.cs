@@ -202,6 +202,12 @@ namespace Tests
 
             Assert.True(EngineHost.RunUntil(() => Cell(view, 3, "Text_HadSign").activeSelf));
             Assert.Equal("补签", Find<Text>(view.btnGet.transform, "Text").text);
+            // The pulse moved to the make-up day; a refresh's stop leaves it at full size.
+            Transform makeUp = view.center.transform.Find("up/Panel_Item1");
+            Assert.True(EngineHost.RunUntil(() => makeUp.localScale.x < 0.95f));
+            view.stopScaleAnimation();
+            EngineHost.Run(0.2f);
+            Assert.Equal(Vector3.one, makeUp.localScale);
             Click(award, "Button_Close");
             EngineHost.Step();
             Assert.Null(Object.FindObjectOfType<SevenSignGetAward>());
@@ -224,6 +230,12 @@ namespace Tests
             Assert.True(User().Signed[0]);
             Assert.True(EngineHost.RunUntil(() => view.txtHaveGet.activeSelf));
             Assert.False(view.btnGet.activeSelf);
+
+            // A reply with no received item still updates the days.
+            ((SevenSignProxy)AppFacade.Instance.RetrieveProxy(SevenSignProxy.NAME)).InitData(
+                "{\"errCode\":0,\"data\":{\"received\":[],\"info\":[" + string.Join(",", Enumerable.Repeat("{\"status\":1,\"count\":4}", 7)) + "]}}");
+            Assert.Equal("碎片x4", Cell(view, 7, "Text_Chip").GetComponent<Text>().text);
+            Assert.True(view.btnGet.activeSelf);
         }
 
         static SevenSign OpenSevenSign(int today)
@@ -570,6 +582,11 @@ namespace Tests
             Assert.Null(third.sprite);
             Assert.Equal(requests, Server.Requests.Count);
             Assert.Contains("Error: url 错误:http://127.0.0.1:8080/img/goods1.png", EngineHost.Log);
+
+            // An error status is not cached as the image.
+            C<Image>(null, "Missing").gameObject.AddComponent<HttpImageComp>().Load("http://127.0.0.1/missing.png");
+            Assert.True(EngineHost.RunUntil(() => EngineHost.Log.Any(line => line.StartsWith("Error: 下载错误"))));
+            Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "DownloadImage", "http___127.0.0.1_missing.png")));
         }
 
         // ---------- 12. rules the jobs rest on ----------
@@ -615,7 +632,7 @@ namespace Tests
             Set(all, "isAllScale", true);
             EngineHost.Step();
             Assert.Equal(new Vector3(1.5f, 1.5f, 1f), even.transform.localScale);
-            Assert.Equal(new Vector3(1.5f, 2f, 1f), all.transform.localScale);
+            Assert.Equal(new Vector3(2f, 1.5f, 1f), all.transform.localScale);
         }
 
         [Fact]

@@ -33,6 +33,11 @@ namespace Casual
         /// </summary>
         void OnDestroy()
         {
+            // The wobble loops forever, so it goes with the button.
+            if (danceSequence != null)
+            {
+                danceSequence.Kill();
+            }
             (AppFacade.Instance as AppFacade).SendNotification(EventsEnum.ACTSIGNBTN_REMOVE);
         }
         //活动显示

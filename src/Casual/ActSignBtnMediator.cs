@@ -78,7 +78,11 @@ namespace Casual
                                     // 加载图片
                                     Request.GetObj().WWWDownloadImage(module.sval , texture => {
 
-                                        View.SetBtnTexture(texture);
+                                        // The button may be gone by the time the image arrives.
+                                        if (View != null)
+                                        {
+                                            View.SetBtnTexture(texture);
+                                        }
                                     });
                                 }
                             }

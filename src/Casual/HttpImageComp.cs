@@ -17,6 +17,8 @@ namespace Casual
         private string imagePath;
         private string imageName;
         private Image uiImageComp;
+        // The texture this component made for the image it shows.
+        private Texture2D texture;
         private void Awake()
         {
             rootPath = Path.Combine(Application.persistentDataPath, "DownloadImage");
@@ -54,7 +56,8 @@ namespace Casual
             using (UnityWebRequest www =  UnityWebRequest.Get(url))
             {
                 yield return www.SendWebRequest();
-                if (www.isNetworkError)
+                // An error status's body is no image: it is not saved, so a later load asks again.
+                if (www.isNetworkError || www.isHttpError)
                 {
                     Debug.LogErrorFormat("下载错误:{0}", www.error);
                     yield break;
@@ -89,9 +92,16 @@ namespace Casual
                 Sprite sprite = LoadLocalImage();
                 if (sprite)
                 {
+                    Destroy(texture);
+                    texture = sprite.texture;
                     uiImageComp.sprite = sprite;
                 }
             }
+        }
+
+        void OnDestroy()
+        {
+            Destroy(texture);
         }
 
         Sprite LoadLocalImage()

@@ -135,8 +135,10 @@ namespace Casual
             foreach (JToken item in temps) {
                 list.Add(item.ToObject<string>());
             }
-            // Only the first lamp is broadcast; an empty "lamps" array throws here.
-            SendNotification("MSG_REFRESH_RADIO", list[0], null);
+            // Only the first lamp is broadcast; an empty "lamps" array shows nothing.
+            if (list.Count > 0) {
+                SendNotification("MSG_REFRESH_RADIO", list[0], null);
+            }
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Casual
         {
             string _device_id = getNativeValueByKey("deviceId");
             // A native value that is missing or empty falls back to a fixed placeholder id.
-            _device_id = _device_id != "" ? _device_id : "zbtdeviceid";
+            _device_id = !string.IsNullOrEmpty(_device_id) ? _device_id : "zbtdeviceid";
             return _device_id;
         }
 
@@ -83,7 +83,7 @@ namespace Casual
         public string getIsRoot()
         {
             string _is_root = getNativeValueByKey("isRoot");
-            _is_root = _is_root != "" ? _is_root : "0";
+            _is_root = !string.IsNullOrEmpty(_is_root) ? _is_root : "0";
             return _is_root;
         }
 
@@ -93,7 +93,7 @@ namespace Casual
         public string getIsNoSimCard()
         {
             string _is_no_sim = getNativeValueByKey("isNoSim");
-            _is_no_sim = _is_no_sim != "" ? _is_no_sim : "0";
+            _is_no_sim = !string.IsNullOrEmpty(_is_no_sim) ? _is_no_sim : "0";
             return _is_no_sim;
         }
 
@@ -154,7 +154,7 @@ namespace Casual
         public string getShumengDeviceId()
         {
             string _shumeng_device_id = getNativeValueByKey("shumengId");
-            _shumeng_device_id = _shumeng_device_id != "" ? _shumeng_device_id : "zbtshumengid";
+            _shumeng_device_id = !string.IsNullOrEmpty(_shumeng_device_id) ? _shumeng_device_id : "zbtshumengid";
             return _shumeng_device_id;
         }
 
@@ -168,7 +168,7 @@ namespace Casual
             // default.
             string _ch_id = "1S73Y91ALV";
             string _ch_id_ = getNativeValueByKey("channelId");
-            _ch_id = _ch_id_ != "" ? _ch_id_ : _ch_id;
+            _ch_id = !string.IsNullOrEmpty(_ch_id_) ? _ch_id_ : _ch_id;
             return _ch_id;
 
         }
@@ -180,7 +180,7 @@ namespace Casual
         {
             string _sub_ch_id = "1CVC9B6QKG";
             string _sub_ch_id_ = getNativeValueByKey("subChannelId");
-            _sub_ch_id = _sub_ch_id_ != "" ? _sub_ch_id_ : _sub_ch_id;
+            _sub_ch_id = !string.IsNullOrEmpty(_sub_ch_id_) ? _sub_ch_id_ : _sub_ch_id;
             return _sub_ch_id;
         }
 
@@ -222,8 +222,8 @@ namespace Casual
          */
         public string getNativeValueByKey(string nativeKey)
         {
-            // The JSON is parsed again on every call. An absent key gives null, not "", so the !=
-            // "" fallbacks above return null in that case.
+            // The JSON is parsed again on every call. An absent key gives null, not "", which the
+            // fallbacks above treat as empty.
             if (nativeParas != null && nativeParas != "")
             {
                 JObject jsonObjectOfReturn = JObject.Parse(nativeParas);

@@ -164,6 +164,7 @@ namespace Casual
 
             UWebRequest.UWebResponse<string> response = new UWebRequest.UWebResponse<string>(
                         request.url, request.responseCode, request.error, rs);
+            request.Dispose();
 
             callback(response);
 
@@ -193,6 +194,7 @@ namespace Casual
 
             UWebRequest.UWebResponse<string> response = new UWebRequest.UWebResponse<string>(
                 url, req.responseCode, req.error, rs);
+            req.Dispose();
 
             // Logged after every form post, including failed ones.
             Debug.LogFormat("Web request {0} succes.\nResponse: {1}", url, rs);
@@ -224,6 +226,7 @@ namespace Casual
 
             UWebRequest.UWebResponse<string> response = new UWebRequest.UWebResponse<string>(
                         request.url, request.responseCode, request.error, rs);
+            request.Dispose();
 
             callback(response);
         }
@@ -251,6 +254,7 @@ namespace Casual
 
                 action(www.texture);
             }
+            www.Dispose();
 
         }
     }

@@ -37,8 +37,8 @@ namespace Casual
             float scale = widthScale > heightScale ? heightScale : widthScale;
             if (isAllScale)
             {
-                // Non-uniform mode puts the height ratio on x and the width ratio on y.
-                this.transform.localScale = new Vector3(1 * heightScale, 1 * widthScale, 1);
+                // Non-uniform mode puts the width ratio on x and the height ratio on y.
+                this.transform.localScale = new Vector3(1 * widthScale, 1 * heightScale, 1);
             }
             else
             {

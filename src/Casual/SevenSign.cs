@@ -17,6 +17,8 @@ namespace Casual
         public GameObject center;
         public GameObject btnGet;
         public GameObject txtHaveGet;
+        // The cell that setScaleAnimation last set pulsing.
+        private RectTransform scaleRect;
         // Use this for initialization
         void Start()
         {
@@ -114,6 +116,7 @@ namespace Casual
             var currentItem = "/Panel_Item" + index;
             var currItem = center.transform.Find(up + currentItem).gameObject;//动画滚动的type
             var rect = currItem.GetComponent<RectTransform>();
+            scaleRect = rect;
             Sequence sequence = DOTween.Sequence();
             sequence.SetId("sevensign_scalse");
             Tweener tweener1 = rect.DOScale(new Vector3(0.9f, 0.9f, 1), 0.3f);
@@ -131,9 +134,13 @@ namespace Casual
 
         public void stopScaleAnimation()
         {
-            // Pause keeps the sequences alive, and each refresh adds another sequence, so a cell
-            // can be left at its paused scale.
-            DOTween.Pause("sevensign_scalse");
+            // Each refresh starts a new sequence, so the old ones are killed, and the cell that
+            // pulsed goes back to its full size.
+            DOTween.Kill("sevensign_scalse");
+            if (scaleRect != null)
+            {
+                scaleRect.localScale = Vector3.one;
+            }
         }
 
 

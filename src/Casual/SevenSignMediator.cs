@@ -114,8 +114,8 @@ namespace Casual
 
             if (childData == null || childData.received == null) return;
 
-            // Only the first received item drives the prize header; an empty list throws here.
-            var receiveItem = childData.received[0];
+            // Only the first received item drives the prize header; an empty list leaves it as is.
+            var receiveItem = childData.received.Count > 0 ? childData.received[0] : null;
             if(receiveItem!=null){
 
                 View.setCurrentAwardInfo(receiveItem.title.ToString());

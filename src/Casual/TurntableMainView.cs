@@ -170,12 +170,17 @@ namespace Casual
 
         void OnDestroy()
         {
-            // Only the mask sequence is killed here; box shakes and the wheel tween are not.
+            // The mask sequence, the box shakes and the wheel's endless spin all go with the view.
             if(sequence != null)
             {
                 sequence.Kill(true);
                 sequence = null;
             }
+            foreach (Sequence boxSequence in boxAminDic.Values)
+            {
+                boxSequence.Kill();
+            }
+            StopRotation();
             PopCount.CreateInstance().SetTurntableIsOpen(false);
         }
     }

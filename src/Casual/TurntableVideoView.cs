@@ -46,6 +46,11 @@ namespace Casual
             }
         }
 
+        void OnDestroy()
+        {
+            AppFacade.Instance.RemoveMediator(TurntableVideoViewMediator.NAME);
+        }
+
         IEnumerator DestroyPopup()
         {
             yield return new WaitForSeconds(0.5f);

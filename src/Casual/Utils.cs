@@ -15,22 +15,22 @@ namespace Casual
         }
 
         /// <summary>
-        /// Formats as mm:ss with hours folded into minutes: 3725 s gives "62:05". A negative
+        /// Formats as mm:ss with days and hours folded into minutes: 3725 s gives "62:05". A negative
         /// duration gives an empty string.
         /// </summary>
         public static String sec_to_hms(int duration)
         {
             TimeSpan ts = new TimeSpan(0, 0, System.Convert.ToInt32(duration));
             string returnValue = "";
-            if (ts.Hours > 0)
+            if ((int)ts.TotalHours > 0)
             {
-                returnValue = string.Format("{0:00}", ts.Hours * 60 + ts.Minutes) + ":" + string.Format("{0:00}", ts.Seconds);
+                returnValue = string.Format("{0:00}", (int)ts.TotalHours * 60 + ts.Minutes) + ":" + string.Format("{0:00}", ts.Seconds);
             }
-            if (ts.Hours == 0 && ts.Minutes > 0)
+            if ((int)ts.TotalHours == 0 && ts.Minutes > 0)
             {
                 returnValue = string.Format("{0:00}", ts.Minutes) + ":" + string.Format("{0:00}", ts.Seconds);
             }
-            if (ts.Hours == 0 && ts.Minutes == 0)
+            if ((int)ts.TotalHours == 0 && ts.Minutes == 0)
             {
                 returnValue = "00:" + string.Format("{0:00}", ts.Seconds);
             }

@@ -79,6 +79,9 @@ namespace UnityEngine.Networking
         // No answer at all (cannot connect, timeout); an HTTP error status is not a network error.
         public bool isNetworkError { get; private set; }
 
+        // The server answered with an error status (400 or more).
+        public bool isHttpError { get; private set; }
+
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null); }
 
         public static UnityWebRequest Post(string uri, WWWForm formData)
@@ -138,6 +141,7 @@ namespace UnityEngine.Networking
             responseCode = m_Code;
             error = m_Error;
             isNetworkError = m_Error != null && m_Code == 0;
+            isHttpError = m_Code >= 400;
             if (downloadHandler != null) downloadHandler.SetData(m_Body);
             isDone = true;
         }
@@ -184,6 +188,8 @@ namespace UnityEngine
 
         public override bool keepWaiting { get { return !m_Request.isDone; } }
         public string error { get { return m_Request.error; } }
+
+        public void Dispose() { m_Request.Dispose(); }
 
         // Bytes that are not an image give Unity's 8x8 placeholder texture.
         public Texture2D texture
