@@ -483,7 +483,7 @@ public class DailyBonusManager : MonoBehaviour
 
         // The points and gold come from the fixed first-week table while DayMission is 7 or less.
         // After that they come from the weekly variant stored for this slot. The variant is looked
-        // up by today's board position, not by curMissionDay.
+        // up by the board day on view, curMissionDay, as LoadScoreReward does.
         if (day <= 7)
         {
             
@@ -495,7 +495,7 @@ public class DailyBonusManager : MonoBehaviour
         else
         {
             int idxMission = 0;
-            switch (day % 7 + week * 7)
+            switch (curMissionDay + 1)
             {
                 case 1: idxMission = PlayerPrefsX.GetIntArray("Day1Week")[mission];
                         break;

@@ -147,7 +147,8 @@ public class EnemyController : StickMan
             waitTime = Mathf.Clamp(0.1f + 0.5f * Mathf.Pow(0.99f, GameController.instance.level - 1), 0.2f, 0.6f);
 
             Vector3 angleRadAngle = bow.BowShaft.transform.localRotation.eulerAngles;
-            angleFire = angleRadAngle.z;
+            // eulerAngles gives 0..360: a bow just below level reads as 355, not -5.
+            angleFire = angleRadAngle.z > 180 ? angleRadAngle.z - 360 : angleRadAngle.z;
             forceFire = 0f;
         }
         else

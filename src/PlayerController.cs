@@ -381,7 +381,7 @@ public class PlayerController : StickMan
 			// rigidbody's velocity so it flies off with the fall.
 			helmet.transform.parent = transform;
 			helmet.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
-			helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity, ForceMode2D.Force);
+			helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity, ForceMode2D.Impulse);
 		}
 	}
 }

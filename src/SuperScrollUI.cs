@@ -107,6 +107,8 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             {
                 AutoScroll(Input.mousePosition.x);
             }
+            // A tap counts once: the next release opens nothing without a new press on this panel.
+            isClickBtn = false;
         }
 
         // Button-down clears the drag flag so a tap with no scroll event does not trigger

@@ -108,7 +108,12 @@ public class UICartoonPanel : MonoBehaviour
         }
         isRuning = true;
         ani.Play(aniName);
-        StartCoroutine(YieldAniFinish(ani, aniName, action));
+        // Only the animation started here ends the running state; the base effect's does not.
+        StartCoroutine(YieldAniFinish(ani, aniName, () =>
+        {
+            isRuning = false;
+            action.Invoke();
+        }));
     }
 
     /// <summary>
@@ -121,7 +126,6 @@ public class UICartoonPanel : MonoBehaviour
         AnimatorStateInfo animatorStateInfo = ani.GetCurrentAnimatorStateInfo(0);
         if (animatorStateInfo.IsName(aniName) && animatorStateInfo.normalizedTime > 1)
         {
-            isRuning = false;
             action.Invoke();
         }
         else

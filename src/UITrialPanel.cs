@@ -80,9 +80,8 @@ public class UITrialPanel : MonoBehaviour
 
     int RandomTrialId()
     {
-        // The int overload excludes the upper bound, so this returns 30..33 and id 34 is never
-        // drawn.
-        return Random.Range(30, 34);
+        // The int overload excludes the upper bound, so this returns 30..34.
+        return Random.Range(30, 35);
     }
 
     public void OnPressedTrialVideoBtn()

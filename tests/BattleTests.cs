@@ -128,6 +128,20 @@ namespace Tests
             EngineHost.Run(1.05f);
             Assert.True(enemy.bow.arrowOnBow.activeSelf);
             Assert.Equal(StateStickMan.Idle, enemy.stickManAnimation.stateStickMan);
+
+            // A bow just below level reads 355 from eulerAngles: it turns up through 0 to the aim,
+            // not round through 270 and 90.
+            Mgr.autoExactly = 1;
+            enemy.bow.BowShaft.transform.localRotation = Quaternion.Euler(0, 0, -5);
+            enemy.isCountFire = false;
+            float widest = 0;
+            Assert.True(EngineHost.RunUntil(() =>
+            {
+                float z = enemy.bow.BowShaft.transform.localEulerAngles.z;
+                widest = Mathf.Max(widest, Mathf.Min(z, 360 - z));
+                return !enemy.bow.arrowOnBow.activeSelf;
+            }, 3));
+            Assert.True(widest <= enemy.bow.angleAutoFire * Mathf.Rad2Deg + 0.5f, "widest " + widest);
         }
 
         [Fact]

@@ -289,6 +289,15 @@ namespace Tests
             Assert.InRange(countMission[0], picks[1] == 0 ? 1 : 6 * picks[1], 6 * picks[1] + 5);
             Assert.Equal("解锁 Bow " + countMission[0] + "<color=red>(0/1)</color>", l.daily.contentMission[1].text);
             Assert.Equal("完成所有任务<color=red>(0/5)</color>", l.daily.contentMission[5].text);
+
+            // On day 2 a claim on day 1's tab pays day 1's variant: slot 0's second, 150 gold.
+            PlayerPrefs.SetInt("DayMission", 9);
+            PlayerPrefsX.SetIntArray("Day1Week", new[] { 1, 0, 0, 0, 0, 0 });
+            PlayerPrefsX.SetIntArray("Day2Week", new int[6]);
+            PlayerPrefsX.SetIntArray("Day1", new[] { 1, 0, 0, 0, 0, 0 });
+            l.daily.LoadDataMission(0);
+            l.daily.PressedGetGoldMission(0);
+            Assert.Equal("+150", l.ui.goldAddEffectGoldGift.text);
             NoExceptions();
         }
 
@@ -467,7 +476,7 @@ namespace Tests
             Child(trial.ObjArrow, "Old");
             trial.gameObject.SetActive(true);
             trial.RefreshUI();
-            Assert.InRange(trial.trialId, 30, 33);
+            Assert.InRange(trial.trialId, 30, 34);
             Assert.True(trial.FreeBtn.activeSelf);
             Assert.Equal("试用", trial.TxtBtn.text);
             Assert.Equal("20", trial.TxtDamage.text);
