@@ -479,7 +479,6 @@ public class DailyBonusManager : MonoBehaviour
         int prevScore = curScoreReward;
 
         int day = PlayerPrefs.GetInt("DayMission");
-        int week = (day % 7 == 0) ? 1 : 0;
 
         // The points and gold come from the fixed first-week table while DayMission is 7 or less.
         // After that they come from the weekly variant stored for this slot. The variant is looked
