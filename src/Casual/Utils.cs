@@ -21,16 +21,17 @@ namespace Casual
         public static String sec_to_hms(int duration)
         {
             TimeSpan ts = new TimeSpan(0, 0, System.Convert.ToInt32(duration));
+            int hours = (int)ts.TotalHours;
             string returnValue = "";
-            if ((int)ts.TotalHours > 0)
+            if (hours > 0)
             {
-                returnValue = string.Format("{0:00}", (int)ts.TotalHours * 60 + ts.Minutes) + ":" + string.Format("{0:00}", ts.Seconds);
+                returnValue = string.Format("{0:00}", hours * 60 + ts.Minutes) + ":" + string.Format("{0:00}", ts.Seconds);
             }
-            if ((int)ts.TotalHours == 0 && ts.Minutes > 0)
+            if (hours == 0 && ts.Minutes > 0)
             {
                 returnValue = string.Format("{0:00}", ts.Minutes) + ":" + string.Format("{0:00}", ts.Seconds);
             }
-            if ((int)ts.TotalHours == 0 && ts.Minutes == 0)
+            if (hours == 0 && ts.Minutes == 0)
             {
                 returnValue = "00:" + string.Format("{0:00}", ts.Seconds);
             }
